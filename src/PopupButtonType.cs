@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Buttons a popup can offer: a single confirm, or yes and no.
+/// </summary>
+public enum PopupButtonType
+{
+    CONFIRM,
+	YES,
+	NO
+}

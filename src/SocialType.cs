@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Social features that can be used: achievements or leaderboards.
+/// </summary>
+public enum SocialType
+{
+    Achievement,
+    Leaderboard
+}
