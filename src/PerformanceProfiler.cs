@@ -11,10 +11,10 @@ public class PerformanceProfiler : MonoBehaviour
     /// These entry points are looked up in the running binary itself through "__Internal".
     /// </summary>
     [DllImport ("__Internal", EntryPoint="mono_gc_get_used_size")]
-    private static extern float mono_gc_get_used_size();
+    private static extern long mono_gc_get_used_size();
     
     [DllImport ("__Internal", EntryPoint="mono_gc_get_heap_size")]
-    private static extern float mono_gc_get_heap_size();
+    private static extern long mono_gc_get_heap_size();
     
     // Use this for initialization
     void Start()
