@@ -85,9 +85,10 @@ namespace UnityEngine
 
         public static void ShowLeaderboardUI()
         {
+            Console.WriteLine("leaderboards:");
             foreach (KeyValuePair<string, List<long>> board in sScores)
             {
-                Console.WriteLine("leaderboard " + board.Key + ": " + string.Join(", ", board.Value.ConvertAll(s => s.ToString()).ToArray()));
+                Console.WriteLine("  " + board.Key + ": " + string.Join(", ", board.Value.ConvertAll(s => s.ToString()).ToArray()));
             }
         }
     }
