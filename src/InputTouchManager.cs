@@ -17,7 +17,6 @@ public class InputTouchManager : MonoBehaviour
         if (Input.touchCount <= 0)
         {
             phase = TouchPhase.Canceled;
-            mHitInfo = new RaycastHit();
             return;
         }
 
@@ -38,17 +37,15 @@ public class InputTouchManager : MonoBehaviour
             break;
 
         case TouchPhase.Moved:
-        case TouchPhase.Stationary:
             if (mPressedObject == null) break;
             if (touched == mPressedObject) mPressedObject.HandleTouchOver();
             else mPressedObject.HandleTouchOut();
             break;
 
         case TouchPhase.Ended:
-        case TouchPhase.Canceled:
             if (mPressedObject == null) break;
             // A release counts as a hit only over the object that was pressed.
-            if (touched == mPressedObject && phase == TouchPhase.Ended) mPressedObject.HandleTouchHit();
+            if (touched == mPressedObject) mPressedObject.HandleTouchHit();
             else mPressedObject.HandleTouchOut();
             mPressedObject = null;
             break;
