@@ -26,6 +26,10 @@ public class AudioManager : MonoBehaviour
             audio.PlayOneShot(AudioSwap);
             break;
             
+        case AudioClipName.AUDIO_CLEAR:
+            audio.PlayOneShot(AudioClear);
+            break;
+            
         case AudioClipName.AUDIO_SCORE:
             audio.PlayOneShot(AudioScore);
             break;

@@ -25,9 +25,9 @@ public class MeshMaker : MonoBehaviour
     
     /// <summary>
     /// Vertex order assumed by the UV indices below: 0 (1,0,1), 1 (-1,0,1), 2 (1,0,-1), 3
-    /// (-1,0,-1). AttachTexture replaces these with the mesh's own vertices.
+    /// (-1,0,-1). AttachTexture replaces this tool's copy with the mesh's own vertices.
     /// </summary>
-    private static Vector3[] DEFAULT_MESH_VERTICES = 
+    private Vector3[] DEFAULT_MESH_VERTICES = 
     { 
         new Vector3(1, 0, 1),
         new Vector3(-1, 0, 1),
@@ -192,6 +192,7 @@ public class MeshMaker : MonoBehaviour
             parent_mesh.sharedMesh.name = "CombinedMesh";           
         }
         
+        Array.Resize(ref combine_instance_array, combine_index);
         parent_mesh.sharedMesh.CombineMeshes(combine_instance_array);
         
         // This needs at least one mesh with an enabled renderer; otherwise the index is still -1.

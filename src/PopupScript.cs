@@ -16,10 +16,10 @@ public class PopupScript : MonoBehaviour
     /// </summary>
     private Dictionary<string, Color> mChildColors;
     
-    private float mFadeDuration;
+    private float mFadeDuration = 0.5f;
     private bool mIsFading = false;
     
-    private void Start() 
+    private void Awake() 
     {
         mIsFading = false;
         
@@ -39,7 +39,7 @@ public class PopupScript : MonoBehaviour
     public void PopupEnable(string popup_text, PopupAction action_delegate, PopupAction cancel_delegate)
     {
         // A font size of 0 keeps the current size. The fade uses the duration set last, which is
-        // 0.5 from Start at first.
+        // 0.5 at first.
         PopupEnable(popup_text, 0, mFadeDuration, action_delegate, cancel_delegate);
     }
     
@@ -143,6 +143,13 @@ public class PopupScript : MonoBehaviour
         }        
         
         mIsFading = false;
+        
+        // Each faded child ends on its own colour: in full after a fade-in, and ready for the
+        // next show after a fade-out, which hides the popup.
+        foreach (Transform child in transform)
+        {
+            if (child.gameObject.active) child.renderer.material.color = mChildColors[child.name];
+        }
         
         if (fade_mode == FadeMode.FadeOut)
         {

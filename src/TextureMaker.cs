@@ -135,9 +135,9 @@ public class TextureMaker : MonoBehaviour
     {
         mMaterial = renderer.sharedMaterial;
 
-        // The base vertices come from the current mesh, and the offset is measured against the
-        // vertices copied in Start.
-        DEFAULT_MESH_VERTICES   = GetComponent<MeshFilter>().sharedMesh.vertices;
+        // The current vertices come from the mesh, and the offset is measured against the default
+        // quad that Start builds.
+        mNewVertices            = GetComponent<MeshFilter>().sharedMesh.vertices;
         
         // This inverts the Update mapping back into texture position and size.
         SourceTexturePosition           = new Vector2(mNewUVS[0].x, 1f - mNewUVS[2].y);

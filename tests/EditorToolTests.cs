@@ -45,6 +45,15 @@ public class EditorToolTests
         maker.FlipHorizontal = true;
         EngineHost.RunEditorFrame();
         Assert.Equal(new[] { new Vector2(0.5f, 0.75f), new Vector2(0, 0.75f), new Vector2(0.5f, 1), new Vector2(0, 1) }, mesh.uv);
+
+        // A second tool on another mesh keeps to its own vertices, and this one to its own.
+        GameObject other = Sprite("Other", mesh.uv);
+        other.GetComponent<MeshFilter>().sharedMesh.vertices = new[] { new Vector3(5, 5, 5), Vector3.zero, Vector3.zero, Vector3.zero };
+        other.AddComponent<MeshMaker>();
+        EngineHost.RunEditorFrame();
+        EngineHost.RunEditorFrame();
+        Assert.Equal(new Vector3(0, 2, 4), mesh.vertices[0]);
+        Assert.Equal(new Vector3(5, 5, 5), other.GetComponent<MeshFilter>().sharedMesh.vertices[0]);
     }
 
     [Fact]
@@ -89,6 +98,16 @@ public class EditorToolTests
         EngineHost.RunEditorFrame();
         Assert.Equal(new[] { new Vector2(0.25f, 0.5f), new Vector2(0.5f, 0.5f), new Vector2(0.25f, 1), new Vector2(0.5f, 1) }, mesh.uv);
         Assert.Equal(new Vector3(0, 0, 3), mesh.vertices[0]);
+
+        // A quad that an earlier offset moved reads that offset back, and the first quad stays.
+        GameObject moved = Sprite("Moved", mesh.uv);
+        moved.GetComponent<MeshFilter>().sharedMesh.vertices = mesh.vertices;
+        TextureMaker moved_maker = moved.AddComponent<TextureMaker>();
+        EngineHost.RunEditorFrame();
+        Assert.Equal(new Vector2(1, 2), moved_maker.SourceMeshPositionOffset);
+        EngineHost.RunEditorFrame();
+        Assert.Equal(new Vector3(0, 0, 3), mesh.vertices[0]);
+        Assert.Equal(new Vector3(0, 0, 3), moved.GetComponent<MeshFilter>().sharedMesh.vertices[0]);
     }
 
     [Fact]

@@ -171,7 +171,7 @@ public class GameTests
         Game.Load("2_GameScene");
         AudioManager audio = Game.Find<AudioManager>();
         audio.audio.clip = new AudioClip("Music");
-        string[] clips = { "", "Giver", "Swap", "", "Score", "Collect", "Win", "Loss" };
+        string[] clips = { "", "Giver", "Swap", "Clear", "Score", "Collect", "Win", "Loss" };
         for (int i = 0; i < clips.Length; i++)
         {
             string expected = "sound stopped: Music\n" + (clips[i] == "" ? "" : "sound: " + clips[i] + "\n") + "sound: Music\n";

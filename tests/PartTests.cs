@@ -27,6 +27,16 @@ public class PartTests
         Assert.False(achievement.gameObject.active);
         Game.Frames(16);
         Assert.False(popup.gameObject.active);
+
+        // A popup still inactive at its first frame, shown with its own fade time, fades in too.
+        Application.LoadLevel("2_GameScene");
+        Game.Frames(1);
+        popup = Game.Find("PopupHUD").GetComponent<PopupScript>();
+        popup.gameObject.active = false;
+        popup.PopupEnable("Hello", 0, 0.5f, null, null);
+        foreach (Transform child in popup.transform) background = child.renderer;
+        Game.Frames(7);
+        Assert.InRange(background.material.color.a, 0.4f, 0.6f);
     }
 
     [Fact]

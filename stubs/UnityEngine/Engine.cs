@@ -149,6 +149,19 @@ namespace UnityEngine
                 && (Application.isPlaying || b.GetType().IsDefined(typeof(ExecuteInEditMode), false));
         }
 
+        /// <summary>Calls Awake at once on the scripts that an activation lets run for the first time, as Unity does.</summary>
+        internal static void Awaken(GameObject go)
+        {
+            foreach (MonoBehaviour b in go.GetComponentsInChildren<MonoBehaviour>())
+            {
+                if (!b.mAwoken && Runs(b))
+                {
+                    b.mAwoken = true;
+                    Call(b, "Awake");
+                }
+            }
+        }
+
         /// <summary>Runs a coroutine to its next yield and sets when it resumes.</summary>
         internal static void Step(Routine r)
         {

@@ -92,7 +92,7 @@ namespace UnityEngine
         public bool active
         {
             get { return mActive; }
-            set { mActive = value; }
+            set { mActive = value; Engine.Awaken(this); }
         }
 
         public bool activeInHierarchy
@@ -104,6 +104,7 @@ namespace UnityEngine
         {
             mActive = state;
             foreach (Transform child in transform) child.gameObject.SetActiveRecursively(state);
+            Engine.Awaken(this);
         }
 
         public T AddComponent<T>() where T : Component
