@@ -93,14 +93,7 @@ namespace UnityEngine
             FrameCount++;
 
             MonoBehaviour[] behaviours = Behaviours.ToArray();
-            foreach (MonoBehaviour b in behaviours)
-            {
-                if (!b.mAwoken && Runs(b))
-                {
-                    b.mAwoken = true;
-                    Call(b, "Awake");
-                }
-            }
+            foreach (MonoBehaviour b in behaviours) Wake(b);
             foreach (MonoBehaviour b in behaviours)
             {
                 if (b.mAwoken && !b.mStarted && b.enabled && Runs(b))
@@ -152,13 +145,15 @@ namespace UnityEngine
         /// <summary>Calls Awake at once on the scripts that an activation lets run for the first time, as Unity does.</summary>
         internal static void Awaken(GameObject go)
         {
-            foreach (MonoBehaviour b in go.GetComponentsInChildren<MonoBehaviour>())
+            foreach (MonoBehaviour b in go.GetComponentsInChildren<MonoBehaviour>()) Wake(b);
+        }
+
+        private static void Wake(MonoBehaviour b)
+        {
+            if (!b.mAwoken && Runs(b))
             {
-                if (!b.mAwoken && Runs(b))
-                {
-                    b.mAwoken = true;
-                    Call(b, "Awake");
-                }
+                b.mAwoken = true;
+                Call(b, "Awake");
             }
         }
 
