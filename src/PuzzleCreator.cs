@@ -25,8 +25,8 @@ public class PuzzleCreator
 	private static int DEFAULT_DIMENSION = 9;
 	private static int DEFAULT_SPACING = 30;
 	private int mPuzzleItems = 6;
-	private int mPuzzleDimension = 9;
-	private int mPuzzleSpacing = 30;
+	private int mPuzzleDimension = DEFAULT_DIMENSION;
+	private int mPuzzleSpacing = DEFAULT_SPACING;
 
 	//-- Properties.
 	public PuzzlePiece [,] PuzzleGrid {get; set;}
@@ -77,14 +77,14 @@ public class PuzzleCreator
 
 		if(PuzzleGrid != null)
 		{
-			for(int i_row = 0 ; i_row < mPuzzleDimension; i_row++)
+			for(int i_col = 0 ; i_col < mPuzzleDimension; i_col++)
 			{
-				for(int i_col = 0 ; i_col < mPuzzleDimension; i_col++)
+				for(int i_row = 0 ; i_row < mPuzzleDimension; i_row++)
 				{
-					if(PuzzleGrid[i_row, i_col] != null)
+					if(PuzzleGrid[i_col, i_row] != null)
 					{
-						PuzzleGrid[i_row, i_col].DestroySelf();
-						PuzzleGrid[i_row, i_col] = null;
+						PuzzleGrid[i_col, i_row].DestroySelf();
+						PuzzleGrid[i_col, i_row] = null;
 					}
 				}
 			}
@@ -101,7 +101,7 @@ public class PuzzleCreator
 
 		// Pieces scale so the board fills the space of a 9x9 one; for 7, ratio is 9/7, about 1.29,
 		// and spacing is 38.
-		mSizeRatio = (float)DEFAULT_DIMENSION / (float)puzzle_dimension;	//-- 9 adjust to.
+		mSizeRatio = (float)DEFAULT_DIMENSION / puzzle_dimension;	//-- 9 adjust to.
 		mPuzzleSpacing = (int) (mSizeRatio * DEFAULT_SPACING);
 		PUZZLE_SPACING = mPuzzleSpacing;
 		// Centres the board on the origin: with 7 columns and spacing 38 the offset is 114, so
