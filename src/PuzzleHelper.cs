@@ -197,9 +197,9 @@ public class PuzzleHelper
 		return len;
 	}
 
-	private static bool ClearItem(PuzzlePiece [,] main_grid, PuzzlePiece chk_block, int i_left, int start_row)
+	private static bool ClearItem(PuzzlePiece [,] main_grid, PuzzlePiece chk_block, int i_col, int i_row)
 	{
-		PuzzlePiece li_block = main_grid[i_left, start_row];
+		PuzzlePiece li_block = main_grid[i_col, i_row];
 		if(li_block.name == chk_block.name)	
 		{
 			li_block.SetDestroy();
