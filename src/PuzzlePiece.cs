@@ -51,7 +51,7 @@ public class PuzzlePiece : SimpleButton
 	{
 		mGameManager = my_manager;
 		name = type_name;
-		IndexCol = idx_col;;
+		IndexCol = idx_col;
 		IndexRow = idx_row;
 		transform.localPosition = new_position;
 		mDestinationPos = new_position;
@@ -68,7 +68,7 @@ public class PuzzlePiece : SimpleButton
 
 	public void UpdateIndex(int idx_col, int idx_row)
 	{
-		IndexCol = idx_col;;
+		IndexCol = idx_col;
 		IndexRow = idx_row;
 	}
 
