@@ -123,15 +123,13 @@ public class MeshMaker : MonoBehaviour
     /// </summary>
     public static void CombineMeshProcess(GameObject parent)
     {
-        MeshFilter parent_mesh = null;
-        parent_mesh = parent.GetComponent<MeshFilter>();
+        MeshFilter parent_mesh = parent.GetComponent<MeshFilter>();
         if (parent_mesh == null)
         {
             parent_mesh = parent.AddComponent<MeshFilter>();
         }
         
-        MeshRenderer parent_mesh_renderer = null;
-        parent_mesh_renderer = parent.GetComponent<MeshRenderer>();
+        MeshRenderer parent_mesh_renderer = parent.GetComponent<MeshRenderer>();
         if (parent_mesh_renderer == null)
         {
             parent_mesh_renderer = parent.AddComponent<MeshRenderer>();
