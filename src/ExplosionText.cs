@@ -22,17 +22,17 @@ public class ExplosionText : MonoBehaviour
 	{
 		if(isReady)
 		{
-			float sDelta = mColorAlpha * Time.deltaTime;
-			float mDelta = mSizeIncrement * Time.deltaTime;
+			float aDelta = mColorAlpha * Time.deltaTime;
+			float sDelta = mSizeIncrement * Time.deltaTime;
 			float pDelta = mPosIncrement * Time.deltaTime;
 			float xDelta = mRandDir * Time.deltaTime;
 
 			transform.position += new Vector3(xDelta, pDelta, xDelta);
-			transform.localScale += new Vector3(mDelta, mDelta, mDelta);
+			transform.localScale += new Vector3(sDelta, sDelta, sDelta);
 			renderer.material.color = new Color(
 				renderer.material.color.r,
 				renderer.material.color.g,
-				renderer.material.color.b , renderer.material.color.a - sDelta);
+				renderer.material.color.b , renderer.material.color.a - aDelta);
 
 			// Alpha falls by one per second, so a label lives about one second before destroying
 			// itself.
