@@ -80,9 +80,9 @@ public class GameHUD : MonoBehaviour
 
             // The displayed score climbs 100 per frame while more than 1000 behind and 10 per
             // frame otherwise, e.g. 0 to 1500 takes 5 large steps then 100 small ones.
-            int iCost =(mGameScore - mGameScoreRoller >1000) ? 100 : 10;
+            int iStep =(mGameScore - mGameScoreRoller >1000) ? 100 : 10;
 			// Clamps to mGameScore so the roller never passes the real score.
-			mGameScoreRoller  = ((mGameScoreRoller+iCost)<mGameScore) ? (mGameScoreRoller + iCost) : mGameScore;
+			mGameScoreRoller  = ((mGameScoreRoller+iStep)<mGameScore) ? (mGameScoreRoller + iStep) : mGameScore;
 			
 			TextScore.text = string.Format("{0:n0}", mGameScoreRoller ) +" / " +string.Format("{0:n0}", mGameTotal) ;
 			StatusBar.UpdateValue(mGameScoreRoller);
